@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Electrical;
-using Cablemanager.Cablemanager.UI;
 using Autodesk.Revit.UI;
 
 namespace Cablemanager.Cablemanager
