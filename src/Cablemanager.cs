@@ -98,9 +98,8 @@ namespace Cablemanager.Cablemanager
                         s_locationCodes.Add(locationCode);
                     }
 
-                    // The name uses the fitting's own id even when the node was placed at the
-                    // connected fitting, while the description uses the connected fitting's id.
-                    long id_value = fitting.Id.Value;
+                    // Name and description both use the id of the fitting that holds the node.
+                    long id_value = elementId.Value;
 
                     string name;
                     if (CablemanagerSettings.UseBuildingInNaming)
