@@ -387,7 +387,7 @@ namespace Cablemanager.Cablemanager
                 return existingCablewayType;
             }
 
-            var newCablewayType = new CablewayType(name, sizing, width, height, diameter, 1, 1);
+            var newCablewayType = new CablewayType(name, sizing, width, height, diameter, CablemanagerSettings.GetDefaultFillFactor(), CablemanagerSettings.GetDefaultWeightFactor());
             s_cablewayTypes.Add(newCablewayType);
             return newCablewayType;
         }

@@ -553,7 +553,6 @@ namespace Cablemanager.Cablemanager
             // ExportButton
             // 
             this.ExportButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this.ExportButton.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.ExportButton.Location = new System.Drawing.Point(471, 10);
             this.ExportButton.Name = "ExportButton";
             this.ExportButton.Size = new System.Drawing.Size(75, 23);
@@ -589,7 +588,6 @@ namespace Cablemanager.Cablemanager
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Export To PCSCHEMATIC Cablemanager";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.ExportToCableManagerForm_FormClosing);
             this.Load += new System.EventHandler(this.ExportToCableManagerForm_Load);
             this.MainPanel.ResumeLayout(false);
             this.BasePointGroupBox.ResumeLayout(false);

@@ -6,12 +6,8 @@ namespace Cablemanager.Cablemanager
 {
     public partial class ExportToCablemanagerForm : Form
     {
-        private bool m_canClose;
-
         public ExportToCablemanagerForm()
         {
-            // Starts true so every close is allowed until an Export click vetoes one.
-            m_canClose = true;
             InitializeComponent();
             this.Text = this.Text + " - TEST 2025";
         }
@@ -54,14 +50,14 @@ namespace Cablemanager.Cablemanager
                     // instead.
                     CablemanagerSettings.SetProjectPath(Path.GetDirectoryName(saveFileDialog.FileName) ?? "");
                     Cablemanager.FileName = saveFileDialog.FileName;
+                    // Only a chosen file closes the form with OK, whenever the runtime handles
+                    // the close that a button's DialogResult starts.
+                    this.DialogResult = DialogResult.OK;
                     return;
                 }
-                // The save dialog was dismissed, so keep this form open instead of closing with
-                // OK.
-                m_canClose = false;
+                // The save dialog was dismissed, so this form stays open.
                 return;
             }
-            m_canClose = false;
             ShowError("Nothing to export", "Please select at least one category to export!");
         }
 
@@ -90,18 +86,6 @@ namespace Cablemanager.Cablemanager
                 MainInstruction = mainInstruction,
                 MainContent = mainContent
             }.Show();
-        }
-
-        private void ExportToCableManagerForm_FormClosing(object sender, FormClosingEventArgs e)
-        {
-            // Clicking Export closes the form through its OK DialogResult right after the Click
-            // handler, so a false flag here vetoes that one close; it is reset so the next close
-            // attempt, such as Cancel, goes through.
-            if (!m_canClose)
-            {
-                m_canClose = true;
-                e.Cancel = true;
-            }
         }
 
         private void NamingCheckBox_CheckedChanged(object sender, EventArgs e)

@@ -93,22 +93,29 @@ namespace Cablemanager.Tests
             button.PerformClick();
         }
 
+        /// <summary>A step runs from the dialog's message loop, not inside the tick, so that a dialog which it
+        /// opens gets ticks of its own.</summary>
         private void Tick(object sender, EventArgs e)
         {
             var form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
             if (form == null || _steps.Count == 0) return;
-            try
+            if (DateTime.Now > _deadline) Fail(new TimeoutException($"{_steps.Count} step(s) never came; \"{form.Text}\" was open."));
+            else if (_steps.Peek().Match(form))
             {
-                if (DateTime.Now > _deadline) throw new TimeoutException($"{_steps.Count} step(s) never came; \"{form.Text}\" was open.");
-                if (!_steps.Peek().Match(form)) return;
-                _steps.Dequeue().Act(form);
+                var act = _steps.Dequeue().Act;
+                form.BeginInvoke((Action)(() =>
+                {
+                    try { act(form); }
+                    catch (Exception ex) { Fail(ex); }
+                }));
             }
-            catch (Exception ex)
-            {
-                _error = _error ?? ex;
-                _steps.Clear();
-                foreach (var open in Application.OpenForms.Cast<Form>().ToList()) open.Close();
-            }
+        }
+
+        private void Fail(Exception ex)
+        {
+            _error = _error ?? ex;
+            _steps.Clear();
+            foreach (var open in Application.OpenForms.Cast<Form>().ToList()) open.Close();
         }
 
         public void Dispose()
