@@ -1,0 +1,110 @@
+using Autodesk.Revit.Attributes;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Electrical;
+using Autodesk.Revit.UI;
+using OfficeOpenXml;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace Cablemanager.Cablemanager
+{
+    /// <summary>
+    /// Reads the "cableway segment" sheet of a workbook that ExportToCablemanager wrote, and edited
+    /// in Cablemanager, back onto the segment parameters of the cable trays and conduits it names.
+    /// </summary>
+    [Transaction(TransactionMode.Manual)]
+    public class ImportFromCablemanager : IExternalCommand
+    {
+        public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+        {
+            UIDocument uidoc = commandData.Application.ActiveUIDocument;
+            Document document = uidoc.Document;
+
+            // The dialog starts in the project path that the export keeps in the model.
+            CablemanagerSettings.Initialize(document);
+            OpenFileDialog openFileDialog = new OpenFileDialog
+            {
+                Title = "Import from Cablemanager",
+                Filter = "Excel file (*.xlsx)|*.xlsx",
+                InitialDirectory = CablemanagerSettings.GetProjectPath()
+            };
+            if (openFileDialog.ShowDialog() != DialogResult.OK)
+            {
+                return Result.Cancelled;
+            }
+
+            using (ExcelPackage excelPackage = new ExcelPackage(new FileInfo(openFileDialog.FileName)))
+            {
+                ExcelWorksheet worksheet = excelPackage.Workbook.Worksheets["cableway segment"];
+                if (worksheet == null || worksheet.Dimension == null)
+                {
+                    ShowTaskDialog(TaskDialogIcon.TaskDialogIconWarning, "Nothing to import", "The workbook has no \"cableway segment\" sheet.");
+                    return Result.Failed;
+                }
+
+                // Columns are found by their headers, as ExportToCablemanager writes them in row 1.
+                Dictionary<string, int> columns = Enumerable.Range(1, worksheet.Dimension.End.Column)
+                    .GroupBy(column => worksheet.Cells[1, column].Text)
+                    .ToDictionary(group => group.Key, group => group.First());
+
+                int imported = 0;
+                int skipped = 0;
+                using (Transaction transaction = new Transaction(document))
+                {
+                    // All rows are written in this one transaction, so Revit undoes the import as
+                    // a single step.
+                    transaction.Start("Import from Cablemanager");
+                    for (int row = 2; row <= worksheet.Dimension.End.Row; row++)
+                    {
+                        string elementId = Cell(worksheet, row, columns, "Node connection description");
+                        string segmentName = Cell(worksheet, row, columns, "Segment name");
+
+                        // "Segment 1" is segment index 1.
+                        Element element = long.TryParse(elementId, out long id) ? document.GetElement(new ElementId(id)) : null;
+                        if (!(element is CableTray || element is Conduit)
+                            || !CablemanagerParameters.IsValidated(element)
+                            || !int.TryParse(segmentName.Replace("Segment", "").Trim(), out int segmentIndex))
+                        {
+                            skipped++;
+                            continue;
+                        }
+
+                        CablemanagerParameters.SetSegregationCode(Cell(worksheet, row, columns, "Segregation code"), element, segmentIndex);
+                        CablemanagerParameters.SetSegmentInstallationMethod(Cell(worksheet, row, columns, "Reference installation method"), element, segmentIndex);
+                        CablemanagerParameters.SetSegmentFillFactor(Cell(worksheet, row, columns, "Fill factor"), element, segmentIndex);
+                        imported++;
+                    }
+                    transaction.Commit();
+                }
+
+                ShowTaskDialog(CablemanagerUtils.GetTaskDialogIcon(), "Import successful", $"Segment(s) imported: {imported}\nRow(s) skipped: {skipped}");
+            }
+
+            return Result.Succeeded;
+        }
+
+        /// <summary>
+        /// The text of the cell under the named header, or an empty string where the sheet has no
+        /// such column.
+        /// </summary>
+        private static string Cell(ExcelWorksheet worksheet, int row, Dictionary<string, int> columns, string header)
+        {
+            return columns.TryGetValue(header, out int column) ? worksheet.Cells[row, column].Text : string.Empty;
+        }
+
+        private static void ShowTaskDialog(TaskDialogIcon icon, string mainInstruction, string mainContent)
+        {
+            TaskDialog taskDialog = new TaskDialog("Import From Cablemanager")
+            {
+                MainIcon = icon,
+                TitleAutoPrefix = false,
+                CommonButtons = TaskDialogCommonButtons.Ok,
+                MainInstruction = mainInstruction,
+                MainContent = mainContent
+            };
+            taskDialog.Show();
+        }
+    }
+}
