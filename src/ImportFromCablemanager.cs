@@ -3,7 +3,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Electrical;
 using Autodesk.Revit.UI;
 using OfficeOpenXml;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -45,9 +44,12 @@ namespace Cablemanager.Cablemanager
                 }
 
                 // Columns are found by their headers, as ExportToCablemanager writes them in row 1.
-                Dictionary<string, int> columns = Enumerable.Range(1, worksheet.Dimension.End.Column)
-                    .GroupBy(column => worksheet.Cells[1, column].Text)
-                    .ToDictionary(group => group.Key, group => group.First());
+                int Column(string header) => Enumerable.Range(1, worksheet.Dimension.End.Column).First(column => worksheet.Cells[1, column].Text == header);
+                int elementIdColumn = Column("Node connection description");
+                int segmentNameColumn = Column("Segment name");
+                int segregationCodeColumn = Column("Segregation code");
+                int installationMethodColumn = Column("Reference installation method");
+                int fillFactorColumn = Column("Fill factor");
 
                 int imported = 0;
                 int skipped = 0;
@@ -58,8 +60,8 @@ namespace Cablemanager.Cablemanager
                     transaction.Start("Import from Cablemanager");
                     for (int row = 2; row <= worksheet.Dimension.End.Row; row++)
                     {
-                        string elementId = Cell(worksheet, row, columns, "Node connection description");
-                        string segmentName = Cell(worksheet, row, columns, "Segment name");
+                        string elementId = worksheet.Cells[row, elementIdColumn].Text;
+                        string segmentName = worksheet.Cells[row, segmentNameColumn].Text;
 
                         // "Segment 1" is segment index 1.
                         Element element = long.TryParse(elementId, out long id) ? document.GetElement(new ElementId(id)) : null;
@@ -71,9 +73,9 @@ namespace Cablemanager.Cablemanager
                             continue;
                         }
 
-                        CablemanagerParameters.SetSegregationCode(Cell(worksheet, row, columns, "Segregation code"), element, segmentIndex);
-                        CablemanagerParameters.SetSegmentInstallationMethod(Cell(worksheet, row, columns, "Reference installation method"), element, segmentIndex);
-                        CablemanagerParameters.SetSegmentFillFactor(Cell(worksheet, row, columns, "Fill factor"), element, segmentIndex);
+                        CablemanagerParameters.SetSegregationCode(worksheet.Cells[row, segregationCodeColumn].Text, element, segmentIndex);
+                        CablemanagerParameters.SetSegmentInstallationMethod(worksheet.Cells[row, installationMethodColumn].Text, element, segmentIndex);
+                        CablemanagerParameters.SetSegmentFillFactor(worksheet.Cells[row, fillFactorColumn].Text, element, segmentIndex);
                         imported++;
                     }
                     transaction.Commit();
@@ -83,15 +85,6 @@ namespace Cablemanager.Cablemanager
             }
 
             return Result.Succeeded;
-        }
-
-        /// <summary>
-        /// The text of the cell under the named header, or an empty string where the sheet has no
-        /// such column.
-        /// </summary>
-        private static string Cell(ExcelWorksheet worksheet, int row, Dictionary<string, int> columns, string header)
-        {
-            return columns.TryGetValue(header, out int column) ? worksheet.Cells[row, column].Text : string.Empty;
         }
 
         private static void ShowTaskDialog(TaskDialogIcon icon, string mainInstruction, string mainContent)

@@ -16,7 +16,7 @@ namespace Autodesk.Revit.DB
         OST_LightingDevices = -2000008, OST_CommunicationDevices = -2000009, OST_DataDevices = -2000010,
         OST_FireAlarmDevices = -2000011, OST_NurseCallDevices = -2000012, OST_SecurityDevices = -2000013,
         OST_TelephoneDevices = -2000014, OST_TextNotes = -2000015, OST_ProjectBasePoint = -2000016,
-        OST_SharedBasePoint = -2000017, OST_Views = -2000018, OST_Walls = -2000019,
+        OST_SharedBasePoint = -2000017, OST_Views = -2000018,
     }
 
     public enum BuiltInParameter
@@ -133,7 +133,7 @@ namespace Autodesk.Revit.DB
             "Cable Trays", "Cable Tray Fittings", "Conduits", "Conduit Fittings", "Electrical Equipment", "Electrical Fixtures",
             "Lighting Fixtures", "Lighting Devices", "Communication Devices", "Data Devices", "Fire Alarm Devices",
             "Nurse Call Devices", "Security Devices", "Telephone Devices", "Text Notes", "Project Base Point", "Survey Point",
-            "Views", "Walls",
+            "Views",
         };
         private readonly Dictionary<BuiltInCategory, Category> _categories = new Dictionary<BuiltInCategory, Category>();
         internal Categories()

@@ -20,7 +20,7 @@ namespace Autodesk.Revit.DB
             ParameterBindings = new BindingMap(this);
         }
 
-        public string PathName { get; private set; }
+        public string PathName { get; }
         public Settings Settings { get; } = new Settings();
         public BindingMap ParameterBindings { get; }
         public View ActiveView => Elements.OfType<View>().FirstOrDefault();
@@ -59,9 +59,7 @@ namespace Autodesk.Revit.DB
             if (OpenTransaction == null && OpenGroups == 0) _undo.Clear();
         }
 
-        public bool Save() => SaveAs(PathName);
-
-        public bool SaveAs(string path)
+        public void Save()
         {
             var lines = new List<string> { "# Stand-in Revit model file (format in README.md)" };
             foreach (var entry in ParameterBindings.Entries)
@@ -74,9 +72,7 @@ namespace Autodesk.Revit.DB
                 lines.Add(element.GetType().Name + " " + element.Id);
                 lines.AddRange(element.Write().Select(l => "  " + l));
             }
-            File.WriteAllLines(path, lines);
-            PathName = path;
-            return true;
+            File.WriteAllLines(PathName, lines);
         }
 
         internal static Document Open(string path)
@@ -204,9 +200,7 @@ namespace Autodesk.Revit.DB
         public Guid GUID { get; }
         public override string Name { get; }
         internal string DataType { get; }
-        internal StorageType StorageType =>
-            DataType == "TEXT" || DataType == "URL" || DataType == "MULTILINETEXT" ? StorageType.String
-            : DataType == "INTEGER" || DataType == "YESNO" ? StorageType.Integer : StorageType.Double;
+        internal StorageType StorageType => DataType == "TEXT" ? StorageType.String : DataType == "INTEGER" ? StorageType.Integer : StorageType.Double;
     }
 
     public class InternalDefinition : Definition
@@ -214,7 +208,6 @@ namespace Autodesk.Revit.DB
         private readonly GlobalParameter _owner;
         internal InternalDefinition(GlobalParameter owner) { _owner = owner; }
         public override string Name => _owner.Name;
-        public ForgeTypeId GetGroupTypeId() => _owner.Group;
 
         public void SetGroupTypeId(ForgeTypeId groupTypeId)
         {

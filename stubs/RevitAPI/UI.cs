@@ -113,7 +113,7 @@ namespace Autodesk.Revit.UI
 
         public RibbonPanel CreateRibbonPanel(string tabName, string panelName)
         {
-            var panel = new RibbonPanel(tabName, panelName);
+            var panel = new RibbonPanel(panelName);
             Panels.Add(panel);
             return panel;
         }
@@ -121,12 +121,7 @@ namespace Autodesk.Revit.UI
 
     public class RibbonPanel
     {
-        internal RibbonPanel(string tabName, string name)
-        {
-            TabName = tabName;
-            Name = name;
-        }
-        internal string TabName { get; }
+        internal RibbonPanel(string name) { Name = name; }
         public string Name { get; }
         internal readonly List<RibbonItem> Items = new List<RibbonItem>();
 
