@@ -466,11 +466,11 @@ namespace Cablemanager.Cablemanager
             return new FilteredElementCollector(document, viewId).OfCategory(builtInCategory).WhereElementIsNotElementType();
         }
 
-        // Helper method to show TaskDialog
-        private void ShowTaskDialog(TaskDialogIcon icon, string mainInstruction, string mainContent)
+        // Helper method to show TaskDialog, also for the import's messages
+        internal static void ShowTaskDialog(TaskDialogIcon icon, string mainInstruction, string mainContent, string title = "Export To Cablemanager")
         {
             // Display the message using a TaskDialog
-            TaskDialog taskDialog = new TaskDialog("Export To Cablemanager")
+            TaskDialog taskDialog = new TaskDialog(title)
             {
                 MainIcon = icon,
                 TitleAutoPrefix = false,

@@ -16,6 +16,8 @@ namespace Cablemanager.Cablemanager
     [Transaction(TransactionMode.Manual)]
     public class ImportFromCablemanager : IExternalCommand
     {
+        private const string Title = "Import From Cablemanager";
+
         public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
             UIDocument uidoc = commandData.Application.ActiveUIDocument;
@@ -39,7 +41,7 @@ namespace Cablemanager.Cablemanager
                 ExcelWorksheet worksheet = excelPackage.Workbook.Worksheets["cableway segment"];
                 if (worksheet == null || worksheet.Dimension == null)
                 {
-                    ShowTaskDialog(TaskDialogIcon.TaskDialogIconWarning, "Nothing to import", "The workbook has no \"cableway segment\" sheet.");
+                    ExportToCablemanager.ShowTaskDialog(TaskDialogIcon.TaskDialogIconWarning, "Nothing to import", "The workbook has no \"cableway segment\" sheet.", Title);
                     return Result.Failed;
                 }
 
@@ -81,23 +83,10 @@ namespace Cablemanager.Cablemanager
                     transaction.Commit();
                 }
 
-                ShowTaskDialog(CablemanagerUtils.GetTaskDialogIcon(), "Import successful", $"Segment(s) imported: {imported}\nRow(s) skipped: {skipped}");
+                ExportToCablemanager.ShowTaskDialog(CablemanagerUtils.GetTaskDialogIcon(), "Import successful", $"Segment(s) imported: {imported}\nRow(s) skipped: {skipped}", Title);
             }
 
             return Result.Succeeded;
-        }
-
-        private static void ShowTaskDialog(TaskDialogIcon icon, string mainInstruction, string mainContent)
-        {
-            TaskDialog taskDialog = new TaskDialog("Import From Cablemanager")
-            {
-                MainIcon = icon,
-                TitleAutoPrefix = false,
-                CommonButtons = TaskDialogCommonButtons.Ok,
-                MainInstruction = mainInstruction,
-                MainContent = mainContent
-            };
-            taskDialog.Show();
         }
     }
 }
