@@ -50,8 +50,8 @@ namespace Cablemanager.Cablemanager
                     // instead.
                     CablemanagerSettings.SetProjectPath(Path.GetDirectoryName(saveFileDialog.FileName) ?? "");
                     Cablemanager.FileName = saveFileDialog.FileName;
-                    // Only a chosen file closes the form with OK, whenever the runtime handles
-                    // the close that a button's DialogResult starts.
+                    // The Export button has no DialogResult of its own: only a chosen file closes
+                    // the form with OK, so the warning or a dismissed save dialog keeps it open.
                     this.DialogResult = DialogResult.OK;
                     return;
                 }
