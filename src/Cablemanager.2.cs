@@ -201,7 +201,7 @@ namespace Cablemanager.Cablemanager
 			}
 			else if (rotationAngle > angleLeftHorLower && rotationAngle < angleLeftHorUpper)
 			{
-				return HorizontalTextAlignment.Right;
+				return HorizontalTextAlignment.Left;
 			}
 			else if (rotationAngle > angleLeftHorUpper && rotationAngle < angleRightHorLower)
 			{
@@ -230,7 +230,7 @@ namespace Cablemanager.Cablemanager
 			// generate tag
 			if (element is Autodesk.Revit.DB.Electrical.CableTray || element is Autodesk.Revit.DB.Electrical.Conduit)
 			{
-				var endpointType = element.get_Parameter(BuiltInParameter.RBS_FAMILY_TYPE_PARAM).AsValueString().ToUpper() ?? "";
+				var endpointType = element.get_Parameter(BuiltInParameter.RBS_FAMILY_TYPE_PARAM)?.AsValueString()?.ToUpper() ?? "";
 
 				if (ElementIsVertical(element))
 				{
@@ -260,7 +260,7 @@ namespace Cablemanager.Cablemanager
 			else if (element is FamilyInstance)
 			{
 				// Fitting
-				var endpointType = element.get_Parameter(BuiltInParameter.ELEM_FAMILY_AND_TYPE_PARAM).AsValueString().ToUpper() ?? "";
+				var endpointType = element.get_Parameter(BuiltInParameter.ELEM_FAMILY_AND_TYPE_PARAM)?.AsValueString()?.ToUpper() ?? "";
 
 				if (_BuildingInFamID == true)
 				{

@@ -228,17 +228,14 @@ namespace Cablemanager.Cablemanager
 
                             string desc = $"{name} - {elementId}";
 
-                            // If the location code parameter exists but has no value,
-                            // AsValueString can return null and ToUpper then throws; the catch
-                            // above swallows this, so that connector gets no node.
                             string locationCode = familyInstance.get_Parameter(BuiltInParameter.RBS_MEP_SYSTEM_LOCATION_CODE)
-                                ?.AsValueString().ToUpper() ?? "";
+                                ?.AsValueString()?.ToUpper() ?? "";
 
                             // Fallback to WBS number if location code is empty
                             if (string.IsNullOrEmpty(locationCode))
                             {
                                 locationCode = familyInstance.get_Parameter(BuiltInParameter.ASSEMBLY_CODE)
-                                    ?.AsValueString().ToUpper() ?? "";
+                                    ?.AsValueString()?.ToUpper() ?? "";
                             }
 
                             // Add location code if it doesn't exist in the list
@@ -304,10 +301,9 @@ namespace Cablemanager.Cablemanager
                     string description = $"Cableway - {element.Id}";
 
                     // For cableways the service type is used as the location code, not the system
-                    // location code. The code assumes the parameter exists, since its result is
-                    // not checked for null.
+                    // location code. A missing or empty service type gives an empty code.
                     string locationCode = element.get_Parameter(BuiltInParameter.RBS_CTC_SERVICE_TYPE)
-                        .AsValueString().ToUpper() ?? "";
+                        ?.AsValueString()?.ToUpper() ?? "";
 
 
                     // Add location code if it doesn't exist in the list

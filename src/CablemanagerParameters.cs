@@ -413,8 +413,8 @@ namespace Cablemanager.Cablemanager
                     if (segmentIndex == 1)
                     {
                         // Conduits are not bound to the Segment 1 Width parameter during loading,
-                        // so get_Parameter may return null here.
-                        element.get_Parameter(s_segment1Width).Set(CablemanagerUtils.ConvertMMToInternalUnits(d));
+                        // so nothing is written where get_Parameter returns null.
+                        element.get_Parameter(s_segment1Width)?.Set(CablemanagerUtils.ConvertMMToInternalUnits(d));
                     }
                 }
             }

@@ -175,7 +175,7 @@ namespace Cablemanager.Cablemanager
                         }
                         else // Create a new string global parameter
                         {
-                            var globalParameter = GlobalParameter.Create(s_document, globalParameterName, ParameterTypeId.TextText);
+                            var globalParameter = GlobalParameter.Create(s_document, globalParameterName, SpecTypeId.String.Text);
                             globalParameter.GetDefinition().SetGroupTypeId(GroupTypeId.SegmentsFittings);
                             var parameterValue = new StringParameterValue(projectPath);
                             globalParameter.SetValue(parameterValue);

@@ -254,7 +254,7 @@ namespace Cablemanager.Cablemanager
                     }
 
                     // Data for display
-                    EditSegmentsForm form = new EditSegmentsForm();
+                    using EditSegmentsForm form = new EditSegmentsForm();
 
                     // Get data grid of the form
                     DataGridView dataGridView = form.SegmentsDataGridView;
@@ -410,6 +410,7 @@ namespace Cablemanager.Cablemanager
                     {
                         // Abort and Exit
                         uiDoc.RefreshActiveView();
+                        return Result.Cancelled;
                     }
                 }
                 else

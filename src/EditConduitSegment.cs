@@ -141,7 +141,7 @@ namespace Cablemanager.Cablemanager
                     }
 
                     // Define Edit Segment form
-                    EditSegmentsForm form = new EditSegmentsForm();
+                    using EditSegmentsForm form = new EditSegmentsForm();
 
                     // Setup DataGridView
                     DataGridView dataGridView = form.SegmentsDataGridView;
@@ -292,9 +292,9 @@ namespace Cablemanager.Cablemanager
                     }
                     else
                     {
-                        // After Cancel, execution falls through: the selection is cleared and
-                        // Succeeded is returned.
+                        // After Cancel the command exits as cancelled and keeps the selection.
                         uidoc.RefreshActiveView();
+                        return Result.Cancelled;
                     }
 
                 }

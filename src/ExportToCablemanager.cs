@@ -27,7 +27,7 @@ namespace Cablemanager.Cablemanager
             // Reset all settings for a new export
             CablemanagerSettings.Initialize(document);
 
-            ExportToCablemanagerForm form = new ExportToCablemanagerForm();
+            using ExportToCablemanagerForm form = new ExportToCablemanagerForm();
             DialogResult dialogResult = form.ShowDialog();
 
             if (dialogResult == DialogResult.OK)

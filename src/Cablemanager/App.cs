@@ -72,7 +72,7 @@ namespace Cablemanager
 
             PushButtonData importFromCablemanagerButtonData = new PushButtonData("ImportFromCablemanager", "Import from\nCablemanager", assemblyLocation, "Cablemanager.Cablemanager.ImportFromCablemanager")
             {
-                Image = GetEmbeddedImage($"{nameSpace}.ImportFromCablemanager.png"),
+                Image = GetEmbeddedImage($"{nameSpace}.ImportFromCablemanager_16x16.png"),
                 LargeImage = GetEmbeddedImage($"{nameSpace}.ImportFromCablemanager.png"),
                 ToolTip = "Import data from Cablemanager to Revit"
             };

@@ -212,7 +212,8 @@ namespace Autodesk.Revit.DB
         {
             if (_valueString != null) return _valueString();
             var value = _get();
-            if (StorageType == StorageType.String) return (string)value ?? "";
+            // As in Revit, a text that is unset or empty has no value string.
+            if (StorageType == StorageType.String) return string.IsNullOrEmpty((string)value) ? null : (string)value;
             return value is double d ? d.ToString(CultureInfo.CurrentCulture) : value?.ToString();
         }
 
@@ -496,11 +497,6 @@ namespace Autodesk.Revit.DB
         {
             public static ForgeTypeId Text { get; } = new ForgeTypeId("spec:string.text");
         }
-    }
-
-    public static class ParameterTypeId
-    {
-        public static ForgeTypeId TextText { get; } = new ForgeTypeId("parameter:text");
     }
 
     public static class GroupTypeId

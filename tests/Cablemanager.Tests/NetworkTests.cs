@@ -70,6 +70,16 @@ namespace Cablemanager.Tests
         }
 
         [Fact]
+        public void EquipmentWithAnEmptyLocationCodeIsNamedAfterItsAssemblyCode()
+        {
+            var document = Model("FamilyInstance 5\n  category: OST_ElectricalEquipment\n  point: 0 0 0\n  connector: 0 0 0\n"
+                + "  text RBS_MEP_SYSTEM_LOCATION_CODE:\n  text ASSEMBLY_CODE: a1\n");
+            CM.CreateEquipmentNodes((FamilyInstance)document.GetElement(new ElementId(5)));
+
+            Assert.Equal("A1_5-1", CM.GetNodes().Single().Name);
+        }
+
+        [Fact]
         public void CablewayWithoutSegmentsGetsOneDefaultSegment()
         {
             CablemanagerSettings.SetDefaultSegregationCode("NA");
