@@ -173,12 +173,12 @@ namespace Cablemanager.Cablemanager
                     installationMethodColumn.Items.AddRange(CablemanagerSettings.GetInstallationMethods());
 
                     // Define columns in DataGridView
-                    int segregationCodeColumnIndex = dataGridView.Columns.Add(cablewayNameColumn);
+                    int cablewayNameColumnIndex = dataGridView.Columns.Add(cablewayNameColumn);
                     // Add returns the position in insertion order. The Cableway/Segment column is
                     // index 0 and Code is index 1, and every later index, including the hard-coded
                     // 2, 3 and 4 in the form and in GetSegmentInstallationMethod, depends on this
                     // order.
-                    int cablewayNameColumnIndex = dataGridView.Columns.Add(segregationCodeColumn);
+                    int segregationCodeColumnIndex = dataGridView.Columns.Add(segregationCodeColumn);
                     int segmentWidthColumnIndex = dataGridView.Columns.Add(segmentWidthColumn);
                     int segmentFillFactorColumnIndex = dataGridView.Columns.Add(segmentFillFactorColumn);
                     int installationMethodColumnIndex = dataGridView.Columns.Add(installationMethodColumn);
@@ -191,8 +191,8 @@ namespace Cablemanager.Cablemanager
                     _ = dataGridView.Rows.Add(1);
 
                     // Define individual rows in DataGridView
-                    DataGridViewRow row1 = dataGridView.Rows[0];
-                    DataGridViewRow row2 = dataGridView.Rows[1];
+                    DataGridViewRow row0 = dataGridView.Rows[0];
+                    DataGridViewRow row1 = dataGridView.Rows[1];
 
                     // Define padding for cells
                     Padding padding1 = new Padding
@@ -209,35 +209,35 @@ namespace Cablemanager.Cablemanager
                     System.Drawing.Color color = System.Drawing.Color.FromKnownColor(System.Drawing.KnownColor.YellowGreen);
 
                     // Setup DataGridView
-                    row1.Cells[segregationCodeColumnIndex].Style.Padding = padding1;
-                    row2.Cells[segregationCodeColumnIndex].Style.Padding = padding2;
+                    row0.Cells[cablewayNameColumnIndex].Style.Padding = padding1;
+                    row1.Cells[cablewayNameColumnIndex].Style.Padding = padding2;
                     // Row 0 has no installation method, so a plain text cell replaces the
                     // drop-down there.
-                    row1.Cells[installationMethodColumnIndex] = new DataGridViewTextBoxCell();
+                    row0.Cells[installationMethodColumnIndex] = new DataGridViewTextBoxCell();
 
                     // Set cell color
-                    row1.Cells[segregationCodeColumnIndex].Style.BackColor = color;
-                    row1.Cells[cablewayNameColumnIndex].Style.BackColor = color;
-                    row1.Cells[segmentWidthColumnIndex].Style.BackColor = color;
-                    row1.Cells[segmentFillFactorColumnIndex].Style.BackColor = color;
-                    row1.Cells[installationMethodColumnIndex].Style.BackColor = color;
+                    row0.Cells[cablewayNameColumnIndex].Style.BackColor = color;
+                    row0.Cells[segregationCodeColumnIndex].Style.BackColor = color;
+                    row0.Cells[segmentWidthColumnIndex].Style.BackColor = color;
+                    row0.Cells[segmentFillFactorColumnIndex].Style.BackColor = color;
+                    row0.Cells[installationMethodColumnIndex].Style.BackColor = color;
 
                     // Fill first row with Cableway name and width
-                    row1.Cells[segregationCodeColumnIndex].Value = "Cableway";
-                    row1.Cells[segmentWidthColumnIndex].Value = GetSegmentWidth(diameters);
-                    row1.ReadOnly = true;
+                    row0.Cells[cablewayNameColumnIndex].Value = "Cableway";
+                    row0.Cells[segmentWidthColumnIndex].Value = GetSegmentWidth(diameters);
+                    row0.ReadOnly = true;
 
 
                     // Fill second row with Segment name, code, width, fill factor and installation method
-                    row2.Cells[segregationCodeColumnIndex].Value = "Segment 1";
-                    row2.Cells[cablewayNameColumnIndex].Value = GetSegregationCode(segregationCodes);
-                    row2.Cells[segmentWidthColumnIndex].Value = GetSegmentWidth(segmentWidths);
+                    row1.Cells[cablewayNameColumnIndex].Value = "Segment 1";
+                    row1.Cells[segregationCodeColumnIndex].Value = GetSegregationCode(segregationCodes);
+                    row1.Cells[segmentWidthColumnIndex].Value = GetSegmentWidth(segmentWidths);
                     // Width is shown but never written back, so editing it is blocked.
-                    row2.Cells[segmentWidthColumnIndex].ReadOnly = true;
-                    row2.Cells[segmentFillFactorColumnIndex].Value = GetSegmentFillFactor(segmentFillFactors);
+                    row1.Cells[segmentWidthColumnIndex].ReadOnly = true;
+                    row1.Cells[segmentFillFactorColumnIndex].Value = GetSegmentFillFactor(segmentFillFactors);
                     // Must run after the columns exist, because the helper fetches the cell at
                     // index 4 of this row.
-                    row2.Cells[installationMethodColumnIndex].Value = GetSegmentInstallationMethod(row2, installationMethods);
+                    row1.Cells[installationMethodColumnIndex].Value = GetSegmentInstallationMethod(row1, installationMethods);
 
                     // Set current cell to first cell of the segment row
                     dataGridView.CurrentCell = dataGridView[0, 1];
@@ -263,7 +263,7 @@ namespace Cablemanager.Cablemanager
                             {
                                 // The same row 1 values go to every conduit, and only segment 1 is
                                 // written.
-                                string newSegregationCode = dataGridView[cablewayNameColumnIndex, 1].Value?.ToString() ?? "";
+                                string newSegregationCode = dataGridView[segregationCodeColumnIndex, 1].Value?.ToString() ?? "";
                                 string newSegmentFillFactor = dataGridView[segmentFillFactorColumnIndex, 1].Value?.ToString() ?? "";
                                 string newInstallationMethod = dataGridView[installationMethodColumnIndex, 1].Value?.ToString() ?? "";
 
