@@ -86,11 +86,11 @@ namespace Cablemanager.Cablemanager
                 if (CablemanagerParameters.IsValidated(cableTrays[0]))
                 {
                     // Get Segment names for all selected Cable Trays
-                    List<string> SegregationCodes1 = new List<string>();
-                    List<string> SegregationCodes2 = new List<string>();
-                    List<string> SegregationCodes3 = new List<string>();
-                    List<string> SegregationCodes4 = new List<string>();
-                    List<string> SegregationCodes5 = new List<string>();
+                    List<string> segregationCodes1 = new List<string>();
+                    List<string> segregationCodes2 = new List<string>();
+                    List<string> segregationCodes3 = new List<string>();
+                    List<string> segregationCodes4 = new List<string>();
+                    List<string> segregationCodes5 = new List<string>();
 
                     // Get Segment widths for all selected Cable Trays
                     List<double> segregationWidths1 = new List<double>();
@@ -125,7 +125,7 @@ namespace Cablemanager.Cablemanager
                         for (int i = 1; i < 6; i++)
                         {
                             // Get Segment parameter values
-                            string segmentName = CablemanagerParameters.GetSegregationCode(cableTray, i);
+                            string segregationCode = CablemanagerParameters.GetSegregationCode(cableTray, i);
                             // Exact double comparison is used when removing duplicates, so 100.0
                             // and 100.0000001 count as different values and show as "<varies>".
                             double segmentWidth = CablemanagerParameters.GetSegmentWidth(cableTray, i);
@@ -135,9 +135,9 @@ namespace Cablemanager.Cablemanager
                             // Add parameter values
                             if (i == 1)
                             {
-                                if (!SegregationCodes1.Contains(segmentName))
+                                if (!segregationCodes1.Contains(segregationCode))
                                 {
-                                    SegregationCodes1.Add(segmentName);
+                                    segregationCodes1.Add(segregationCode);
                                 }
 
                                 if (!segregationWidths1.Contains(segmentWidth))
@@ -157,9 +157,9 @@ namespace Cablemanager.Cablemanager
                             }
                             else if (i == 2)
                             {
-                                if (!SegregationCodes2.Contains(segmentName))
+                                if (!segregationCodes2.Contains(segregationCode))
                                 {
-                                    SegregationCodes2.Add(segmentName);
+                                    segregationCodes2.Add(segregationCode);
                                 }
 
                                 if (!segregationWidths2.Contains(segmentWidth))
@@ -179,9 +179,9 @@ namespace Cablemanager.Cablemanager
                             }
                             else if (i == 3)
                             {
-                                if (!SegregationCodes3.Contains(segmentName))
+                                if (!segregationCodes3.Contains(segregationCode))
                                 {
-                                    SegregationCodes3.Add(segmentName);
+                                    segregationCodes3.Add(segregationCode);
                                 }
 
                                 if (!segregationWidths3.Contains(segmentWidth))
@@ -201,9 +201,9 @@ namespace Cablemanager.Cablemanager
                             }
                             else if (i == 4)
                             {
-                                if (!SegregationCodes4.Contains(segmentName))
+                                if (!segregationCodes4.Contains(segregationCode))
                                 {
-                                    SegregationCodes4.Add(segmentName);
+                                    segregationCodes4.Add(segregationCode);
                                 }
 
                                 if (!segregationWidths4.Contains(segmentWidth))
@@ -223,9 +223,9 @@ namespace Cablemanager.Cablemanager
                             }
                             else if (i == 5)
                             {
-                                if (!SegregationCodes5.Contains(segmentName))
+                                if (!segregationCodes5.Contains(segregationCode))
                                 {
-                                    SegregationCodes5.Add(segmentName);
+                                    segregationCodes5.Add(segregationCode);
                                 }
 
                                 if (!segregationWidths5.Contains(segmentWidth))
@@ -324,29 +324,29 @@ namespace Cablemanager.Cablemanager
                     row0.Cells[columnIndex3].Value = GetSegmentWidth(widths);
                     row0.ReadOnly = true;
                     row1.Cells[columnIndex1].Value = "Segment 1";
-                    row1.Cells[columnIndex2].Value = GetSegregationCode(SegregationCodes1);
+                    row1.Cells[columnIndex2].Value = GetSegregationCode(segregationCodes1);
                     row1.Cells[columnIndex3].Value = GetSegmentWidth(segregationWidths1);
                     row1.Cells[columnIndex4].Value = GetSegmentFillFactor(segregationFillFactors1);
                     // The row is passed in so a combo cell can get "<varies>" added to its items.
                     // A combo cell rejects a value that is not in its list.
                     row1.Cells[columnIndex5].Value = GetSegmentInstallationMethod(row1, segregationInstallationMethods1);
                     row2.Cells[columnIndex1].Value = "Segment 2";
-                    row2.Cells[columnIndex2].Value = GetSegregationCode(SegregationCodes2);
+                    row2.Cells[columnIndex2].Value = GetSegregationCode(segregationCodes2);
                     row2.Cells[columnIndex3].Value = GetSegmentWidth(segregationWidths2);
                     row2.Cells[columnIndex4].Value = GetSegmentFillFactor(segregationFillFactors2);
                     row2.Cells[columnIndex5].Value = GetSegmentInstallationMethod(row2, segregationInstallationMethods2);
                     row3.Cells[columnIndex1].Value = "Segment 3";
-                    row3.Cells[columnIndex2].Value = GetSegregationCode(SegregationCodes3);
+                    row3.Cells[columnIndex2].Value = GetSegregationCode(segregationCodes3);
                     row3.Cells[columnIndex3].Value = GetSegmentWidth(segregationWidths3);
                     row3.Cells[columnIndex4].Value = GetSegmentFillFactor(segregationFillFactors3);
                     row3.Cells[columnIndex5].Value = GetSegmentInstallationMethod(row3, segregationInstallationMethods3);
                     row4.Cells[columnIndex1].Value = "Segment 4";
-                    row4.Cells[columnIndex2].Value = GetSegregationCode(SegregationCodes4);
+                    row4.Cells[columnIndex2].Value = GetSegregationCode(segregationCodes4);
                     row4.Cells[columnIndex3].Value = GetSegmentWidth(segregationWidths4);
                     row4.Cells[columnIndex4].Value = GetSegmentFillFactor(segregationFillFactors4);
                     row4.Cells[columnIndex5].Value = GetSegmentInstallationMethod(row4, segregationInstallationMethods4);
                     row5.Cells[columnIndex1].Value = "Segment 5";
-                    row5.Cells[columnIndex2].Value = GetSegregationCode(SegregationCodes5);
+                    row5.Cells[columnIndex2].Value = GetSegregationCode(segregationCodes5);
                     row5.Cells[columnIndex3].Value = GetSegmentWidth(segregationWidths5);
                     row5.Cells[columnIndex4].Value = GetSegmentFillFactor(segregationFillFactors5);
                     row5.Cells[columnIndex5].Value = GetSegmentInstallationMethod(row5, segregationInstallationMethods5);
@@ -371,33 +371,33 @@ namespace Cablemanager.Cablemanager
                                 for (int i = 1; i < 6; i++)
                                 {
                                     // Refresh data
-                                    string segmentNames = dataGridView[columnIndex2, i].Value?.ToString() ?? "";
-                                    string segmentWidths = dataGridView[columnIndex3, i].Value?.ToString() ?? "";
-                                    string segmentFillFactors = dataGridView[columnIndex4, i].Value?.ToString() ?? "";
-                                    string installationMethods = dataGridView[columnIndex5, i].Value?.ToString() ?? "";
+                                    string segregationCode = dataGridView[columnIndex2, i].Value?.ToString() ?? "";
+                                    string segmentWidth = dataGridView[columnIndex3, i].Value?.ToString() ?? "";
+                                    string segmentFillFactor = dataGridView[columnIndex4, i].Value?.ToString() ?? "";
+                                    string installationMethod = dataGridView[columnIndex5, i].Value?.ToString() ?? "";
 
                                     // Check if Name parameter is changed
-                                    if (!string.IsNullOrEmpty(segmentNames) && segmentNames != "<varies>")
+                                    if (!string.IsNullOrEmpty(segregationCode) && segregationCode != "<varies>")
                                     {
-                                        CablemanagerParameters.SetSegregationCode(segmentNames, cableTray, i);
+                                        CablemanagerParameters.SetSegregationCode(segregationCode, cableTray, i);
                                     }
 
                                     // Check if Width parameter is changed
-                                    if (!string.IsNullOrEmpty(segmentWidths) && segmentWidths != "<varies>")
+                                    if (!string.IsNullOrEmpty(segmentWidth) && segmentWidth != "<varies>")
                                     {
-                                        CablemanagerParameters.SetSegmentWidth(segmentWidths, cableTray, i);
+                                        CablemanagerParameters.SetSegmentWidth(segmentWidth, cableTray, i);
                                     }
 
                                     // Check if Fill Factor parameter is changed
-                                    if (!string.IsNullOrEmpty(segmentFillFactors) && segmentFillFactors != "<varies>")
+                                    if (!string.IsNullOrEmpty(segmentFillFactor) && segmentFillFactor != "<varies>")
                                     {
-                                        CablemanagerParameters.SetSegmentFillFactor(segmentFillFactors, cableTray, i);
+                                        CablemanagerParameters.SetSegmentFillFactor(segmentFillFactor, cableTray, i);
                                     }
 
                                     // Check if Installation Method parameter is changed
-                                    if (!string.IsNullOrEmpty(installationMethods) && installationMethods != "<varies>")
+                                    if (!string.IsNullOrEmpty(installationMethod) && installationMethod != "<varies>")
                                     {
-                                        CablemanagerParameters.SetSegmentInstallationMethod(installationMethods, cableTray, i);
+                                        CablemanagerParameters.SetSegmentInstallationMethod(installationMethod, cableTray, i);
                                     }
                                 }
                             }
