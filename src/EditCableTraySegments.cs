@@ -377,25 +377,25 @@ namespace Cablemanager.Cablemanager
                                     string installationMethod = dataGridView[columnIndex5, i].Value?.ToString() ?? "";
 
                                     // Check if Name parameter is changed
-                                    if (!string.IsNullOrEmpty(segregationCode) && segregationCode != "<varies>")
+                                    if (!string.IsNullOrEmpty(segregationCode) && segregationCode != Util.Varies)
                                     {
                                         CablemanagerParameters.SetSegregationCode(segregationCode, cableTray, i);
                                     }
 
                                     // Check if Width parameter is changed
-                                    if (!string.IsNullOrEmpty(segmentWidth) && segmentWidth != "<varies>")
+                                    if (!string.IsNullOrEmpty(segmentWidth) && segmentWidth != Util.Varies)
                                     {
                                         CablemanagerParameters.SetSegmentWidth(segmentWidth, cableTray, i);
                                     }
 
                                     // Check if Fill Factor parameter is changed
-                                    if (!string.IsNullOrEmpty(segmentFillFactor) && segmentFillFactor != "<varies>")
+                                    if (!string.IsNullOrEmpty(segmentFillFactor) && segmentFillFactor != Util.Varies)
                                     {
                                         CablemanagerParameters.SetSegmentFillFactor(segmentFillFactor, cableTray, i);
                                     }
 
                                     // Check if Installation Method parameter is changed
-                                    if (!string.IsNullOrEmpty(installationMethod) && installationMethod != "<varies>")
+                                    if (!string.IsNullOrEmpty(installationMethod) && installationMethod != Util.Varies)
                                     {
                                         CablemanagerParameters.SetSegmentInstallationMethod(installationMethod, cableTray, i);
                                     }
@@ -476,8 +476,8 @@ namespace Cablemanager.Cablemanager
             }
 
             // Varies
-            cell.Items.Add("<varies>");
-            return "<varies>";
+            cell.Items.Add(Util.Varies);
+            return Util.Varies;
         }
 
         /// <summary>
@@ -503,7 +503,7 @@ namespace Cablemanager.Cablemanager
             }
 
             // Varies
-            return "<varies>";
+            return Util.Varies;
         }
 
         /// <summary>
@@ -529,7 +529,7 @@ namespace Cablemanager.Cablemanager
             }
 
             // Varies
-            return "<varies>";
+            return Util.Varies;
         }
 
         /// <summary>
@@ -550,7 +550,7 @@ namespace Cablemanager.Cablemanager
             else
             {
                 // More than one segregation code - set to <varies>
-                return "<varies>";
+                return Util.Varies;
             }
         }
 

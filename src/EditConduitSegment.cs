@@ -268,19 +268,18 @@ namespace Cablemanager.Cablemanager
                                 string newInstallationMethod = dataGridView[installationMethodColumnIndex, 1].Value?.ToString() ?? "";
 
                                 // Empty and "<varies>" are skipped, so a field the user left alone
-                                // keeps each conduit's own value. The literal must match the one
-                                // returned by the Get* helpers.
-                                if (!string.IsNullOrEmpty(newSegregationCode) && newSegregationCode != "<varies>")
+                                // keeps each conduit's own value.
+                                if (!string.IsNullOrEmpty(newSegregationCode) && newSegregationCode != CablemanagerUtils.Varies)
                                 {
                                     CablemanagerParameters.SetSegregationCode(newSegregationCode, conduit, 1);
                                 }
 
-                                if (!string.IsNullOrEmpty(newSegmentFillFactor) && newSegmentFillFactor != "<varies>")
+                                if (!string.IsNullOrEmpty(newSegmentFillFactor) && newSegmentFillFactor != CablemanagerUtils.Varies)
                                 {
                                     CablemanagerParameters.SetSegmentFillFactor(newSegmentFillFactor, conduit, 1);
                                 }
 
-                                if (!string.IsNullOrEmpty(newInstallationMethod) && newInstallationMethod != "<varies>")
+                                if (!string.IsNullOrEmpty(newInstallationMethod) && newInstallationMethod != CablemanagerUtils.Varies)
                                 {
                                     CablemanagerParameters.SetSegmentInstallationMethod(newInstallationMethod, conduit, 1);
                                 }
@@ -364,8 +363,8 @@ namespace Cablemanager.Cablemanager
             }
             else
             {
-                installationMethodCell.Items.Add("<varies>");
-                return "<varies>";
+                installationMethodCell.Items.Add(CablemanagerUtils.Varies);
+                return CablemanagerUtils.Varies;
             }
         }
 
@@ -390,7 +389,7 @@ namespace Cablemanager.Cablemanager
             }
             else
             {
-                return "<varies>";
+                return CablemanagerUtils.Varies;
             }
         }
 
@@ -414,7 +413,7 @@ namespace Cablemanager.Cablemanager
             }
             else
             {
-                return "<varies>";
+                return CablemanagerUtils.Varies;
             }
         }
 
@@ -430,7 +429,7 @@ namespace Cablemanager.Cablemanager
             }
             else
             {
-                return "<varies>";
+                return CablemanagerUtils.Varies;
             }
         }
 
