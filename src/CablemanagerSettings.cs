@@ -45,13 +45,13 @@ namespace Cablemanager.Cablemanager
                 {
                     transaction.Start("Global Parameters");
                     var globalParameterName = CablemanagerParameters.GetProjectPathGlobalParameterName();
-                    var cleanCalculationGuid = GlobalParametersManager.FindByName(s_document, globalParameterName);
+                    var globalParameterId = GlobalParametersManager.FindByName(s_document, globalParameterName);
                     var parameterValue = new StringParameterValue(s_projectPath);
 
                     // Check if parameter already exists and get the value
-                    if (cleanCalculationGuid != ElementId.InvalidElementId)
+                    if (globalParameterId != ElementId.InvalidElementId)
                     {
-                        var globalParameterElement = s_document.GetElement(cleanCalculationGuid) as GlobalParameter;
+                        var globalParameterElement = s_document.GetElement(globalParameterId) as GlobalParameter;
                         if (globalParameterElement != null)
                         {
                             var value = globalParameterElement.GetValue() as StringParameterValue;
@@ -154,12 +154,12 @@ namespace Cablemanager.Cablemanager
                     {
                         transaction.Start("Global Parameters");
                         var globalParameterName = CablemanagerParameters.GetProjectPathGlobalParameterName();
-                        var cleanCalculationGuid = GlobalParametersManager.FindByName(s_document, globalParameterName);
+                        var globalParameterId = GlobalParametersManager.FindByName(s_document, globalParameterName);
 
                         // Check if parameter already exist and update the value
-                        if (cleanCalculationGuid != ElementId.InvalidElementId)
+                        if (globalParameterId != ElementId.InvalidElementId)
                         {
-                            var globalParameterElement = s_document.GetElement(cleanCalculationGuid) as GlobalParameter;
+                            var globalParameterElement = s_document.GetElement(globalParameterId) as GlobalParameter;
                             if (globalParameterElement != null)
                             {
                                 var value = globalParameterElement.GetValue() as StringParameterValue;
