@@ -4,7 +4,6 @@ using System.Linq;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Electrical;
-using Autodesk.Revit.DB.Excel;
 using Autodesk.Revit.DB.Plumbing;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
@@ -208,7 +207,7 @@ namespace Cablemanager.Cablemanager
                         try
                         {
 
-                            XYZ uv = connector.Origin;
+                            XYZ point = connector.Origin;
 
                             string name = familyInstance.Name;
                             long categoryId = familyInstance.Category.Id.Value;
@@ -255,10 +254,10 @@ namespace Cablemanager.Cablemanager
                                 nodeName = $"{locationCode}_{elementId}-{connector.Id}";
                             }
 
-                            var node = new Node(uv, nodeName, desc, locationCode);
+                            var node = new Node(point, nodeName, desc, locationCode);
                             s_nodes.Add(node);
                         }
-                        catch (Exception ex)
+                        catch (Exception)
                         {
                         }
                     }
@@ -290,10 +289,10 @@ namespace Cablemanager.Cablemanager
                 var connector = connectorManager.Lookup(index);
                 if (connector is not null)
                 {
-                    XYZ uv = connector.Origin;
+                    XYZ point = connector.Origin;
 
                     // Check if the node already exists
-                    if (NodeExists(uv, out Node node))
+                    if (NodeExists(point, out Node node))
                     {
                         return node;
                     }
@@ -324,7 +323,7 @@ namespace Cablemanager.Cablemanager
                     {
                         name = $"{locationCode}_{id_value}-{index}";
                     }
-                    node = new Node(uv, name, description, locationCode);
+                    node = new Node(point, name, description, locationCode);
                     s_nodes.Add(node);
 
                     return node;

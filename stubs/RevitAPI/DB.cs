@@ -520,11 +520,6 @@ namespace Autodesk.Revit.DB
     }
 }
 
-namespace Autodesk.Revit.DB.Excel
-{
-    internal static class Namespace { }
-}
-
 namespace Autodesk.Revit.DB.Plumbing
 {
     internal static class Namespace { }
