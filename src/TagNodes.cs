@@ -64,14 +64,14 @@ namespace Cablemanager.Cablemanager
 			taskDialog.AddCommandLink(TaskDialogCommandLinkId.CommandLink1, "Yes", "(BUILDING_LEVEL_ID)");
 			taskDialog.AddCommandLink(TaskDialogCommandLinkId.CommandLink2, "No", "(LEVEL_ID)");
 
-			bool _BuildingInFamID;
+			bool useBuildingInNaming;
 			if (taskDialog.Show() == TaskDialogResult.CommandLink1)
 			{
-				_BuildingInFamID = true;
+				useBuildingInNaming = true;
 			}
 			else
 			{
-				_BuildingInFamID = false;
+				useBuildingInNaming = false;
 			}
 
 			// Get tag definitions
@@ -101,7 +101,7 @@ namespace Cablemanager.Cablemanager
 
 							Element element = doc.GetElement(reference);
 							XYZ leaderEndPoint = GetLeaderEndPoint(element, globalPoint);
-							string textNoteText = CreateTextNoteText(element, globalPoint, _BuildingInFamID);
+							string textNoteText = CreateTextNoteText(element, globalPoint, useBuildingInNaming);
 
 							// hack: Use connector angle that is closed to the textPoint
 							double leaderRotationAngle = (textPosition.Subtract(leaderEndPoint)).Normalize().AngleOnPlaneTo(XYZ.BasisX, XYZ.BasisZ) * (180 / Math.PI);
@@ -116,7 +116,7 @@ namespace Cablemanager.Cablemanager
 
 							// Create leader
 							Leader leader = textNote.AddLeader(TextNoteLeaderTypes.TNLT_STRAIGHT_R);
-							leader.End = leaderEndPoint; ;
+							leader.End = leaderEndPoint;
 
 							transaction.Commit();
 						}
@@ -160,26 +160,26 @@ namespace Cablemanager.Cablemanager
 			using (Transaction trans = new Transaction(doc))
 			{
 				trans.Start("Create Text Note Type");
-				var textNoteType2 = (fec.FirstElement() as TextNoteType).Duplicate(tagtypeName) as TextNoteType;
+				var textNoteType = (fec.FirstElement() as TextNoteType).Duplicate(tagtypeName) as TextNoteType;
 
 				// parameters
-				textNoteType2.get_Parameter(BuiltInParameter.LEADER_LINE_WEIGHT).Set(0);
-				textNoteType2.get_Parameter(BuiltInParameter.LEADER_SIZE_BASED_ON_LINE_WEIGHT).Set(1);
-				textNoteType2.get_Parameter(BuiltInParameter.LINE_COLOR).Set(1);
-				textNoteType2.get_Parameter(BuiltInParameter.TEXT_DRAW_LEADER_LEADER).Set(0);
-				textNoteType2.get_Parameter(BuiltInParameter.LEADER_OFFSET_SHEET).Set(CablemanagerUtils.ConvertMMToInternalUnits(2));
-				textNoteType2.get_Parameter(BuiltInParameter.TEXT_BOX_VISIBILITY).Set(0);
-				textNoteType2.get_Parameter(BuiltInParameter.LINE_WEIGHT).Set(0);
-				textNoteType2.get_Parameter(BuiltInParameter.TEXT_FONT).Set("Arial");
-				textNoteType2.get_Parameter(BuiltInParameter.TEXT_SIZE).Set(CablemanagerUtils.ConvertMMToInternalUnits(2));
-				textNoteType2.get_Parameter(BuiltInParameter.LEADER_LENGTH_SHEET_EXCEPTIONS).Set(CablemanagerUtils.ConvertMMToInternalUnits(10));
-				textNoteType2.get_Parameter(BuiltInParameter.TEXT_BACKGROUND).Set(0);
-				textNoteType2.get_Parameter(BuiltInParameter.TEXT_BOX_VISIBILITY).Set(0);
-				textNoteType2.get_Parameter(BuiltInParameter.TEXT_BOX).Set(0);
-				textNoteType2.get_Parameter(BuiltInParameter.TEXT_DRAW_LEADER).Set(1);
+				textNoteType.get_Parameter(BuiltInParameter.LEADER_LINE_WEIGHT).Set(0);
+				textNoteType.get_Parameter(BuiltInParameter.LEADER_SIZE_BASED_ON_LINE_WEIGHT).Set(1);
+				textNoteType.get_Parameter(BuiltInParameter.LINE_COLOR).Set(1);
+				textNoteType.get_Parameter(BuiltInParameter.TEXT_DRAW_LEADER_LEADER).Set(0);
+				textNoteType.get_Parameter(BuiltInParameter.LEADER_OFFSET_SHEET).Set(CablemanagerUtils.ConvertMMToInternalUnits(2));
+				textNoteType.get_Parameter(BuiltInParameter.TEXT_BOX_VISIBILITY).Set(0);
+				textNoteType.get_Parameter(BuiltInParameter.LINE_WEIGHT).Set(0);
+				textNoteType.get_Parameter(BuiltInParameter.TEXT_FONT).Set("Arial");
+				textNoteType.get_Parameter(BuiltInParameter.TEXT_SIZE).Set(CablemanagerUtils.ConvertMMToInternalUnits(2));
+				textNoteType.get_Parameter(BuiltInParameter.LEADER_LENGTH_SHEET_EXCEPTIONS).Set(CablemanagerUtils.ConvertMMToInternalUnits(10));
+				textNoteType.get_Parameter(BuiltInParameter.TEXT_BACKGROUND).Set(0);
+				textNoteType.get_Parameter(BuiltInParameter.TEXT_BOX_VISIBILITY).Set(0);
+				textNoteType.get_Parameter(BuiltInParameter.TEXT_BOX).Set(0);
+				textNoteType.get_Parameter(BuiltInParameter.TEXT_DRAW_LEADER).Set(1);
 				trans.Commit();
 
-				return textNoteType2;
+				return textNoteType;
 			}
 		}
 
@@ -215,9 +215,9 @@ namespace Cablemanager.Cablemanager
 		/// </summary>
 		/// <param name="element"></param>
 		/// <param name="globalPoint"></param>
-		/// <param name="_BuildingInFamID"></param>
+		/// <param name="useBuildingInNaming"></param>
 		/// <returns></returns>
-		private string CreateTextNoteText(Element element, XYZ globalPoint, Boolean _BuildingInFamID)
+		private string CreateTextNoteText(Element element, XYZ globalPoint, Boolean useBuildingInNaming)
 		{
 			if (element == null)
 				return "";
@@ -238,7 +238,7 @@ namespace Cablemanager.Cablemanager
 					Connector connector0 = GetConnector(element, 0);
 					Connector connector1 = GetConnector(element, 1);
 
-					if (_BuildingInFamID == true)
+					if (useBuildingInNaming == true)
 					{
 						var building = element.get_Parameter(CablemanagerParameters.GetGuid(CablemanagerParameter.Building))?.AsString()?.ToUpper() ?? "?";
 						return $"{building}_{endpointType}_{elementId}-{connector0.Id}\n{building}_{endpointType}_{elementId}-{connector1.Id}";
@@ -248,7 +248,7 @@ namespace Cablemanager.Cablemanager
 				else
 				{
 					Connector connector = GetNearestConnector(element, globalPoint);
-					if (_BuildingInFamID == true)
+					if (useBuildingInNaming == true)
 					{
 						var building = element.get_Parameter(CablemanagerParameters.GetGuid(CablemanagerParameter.Building))?.AsString()?.ToUpper() ?? "?";
 						return $"{building}_{endpointType}_{elementId}-{connector.Id}";
@@ -262,7 +262,7 @@ namespace Cablemanager.Cablemanager
 				// Fitting
 				var endpointType = element.get_Parameter(BuiltInParameter.ELEM_FAMILY_AND_TYPE_PARAM)?.AsValueString()?.ToUpper() ?? "";
 
-				if (_BuildingInFamID == true)
+				if (useBuildingInNaming == true)
 				{
 					var building = element.get_Parameter(CablemanagerParameters.GetGuid(CablemanagerParameter.Building))?.AsString()?.ToUpper() ?? "?";
 					return $"{building}_{endpointType}_{elementId}";
@@ -331,7 +331,7 @@ namespace Cablemanager.Cablemanager
 					return locationPoint.Point;
 				}
 			}
-			return null; ;
+			return null;
 		}
 
 		/// <summary>
