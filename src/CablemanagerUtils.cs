@@ -20,8 +20,7 @@ namespace Cablemanager.Cablemanager
 
         internal static double ConvertMMToInternalUnits(double value)
         {
-            var v = UnitUtils.ConvertToInternalUnits(value, UnitTypeId.Millimeters);
-            return v;
+            return UnitUtils.ConvertToInternalUnits(value, UnitTypeId.Millimeters);
         }
 
         /// <summary>

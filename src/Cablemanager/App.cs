@@ -118,7 +118,6 @@ namespace Cablemanager
 
             if (stream == null)
             {
-                var allNames = string.Join(System.Environment.NewLine, asm.GetManifestResourceNames());
                 TaskDialog.Show("Missing embedded image",
                     "Could not find embedded image:\n" + name);
                 return null;
