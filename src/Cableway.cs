@@ -217,11 +217,11 @@ namespace Cablemanager.Cablemanager
                     if (element is CableTray)
                     {
                         // Get values
-                        if (CablemanagerParameters.GetParameterValue(element, CablemanagerParameter.SegregationWidth1) is double value1)
+                        if (CablemanagerParameters.GetParameterValue(element, CablemanagerParameter.SegregationWidth1) is double storedWidth)
                         {
                             // The width is stored as read, with no unit conversion, unlike the
                             // fill factor below.
-                            width = value1;
+                            width = storedWidth;
                         }
                         else
                         {
@@ -230,11 +230,11 @@ namespace Cablemanager.Cablemanager
                             return null;
                         }
 
-                        if (CablemanagerParameters.GetParameterValue(element, CablemanagerParameter.SegregationFillFactor1) is double value2)
+                        if (CablemanagerParameters.GetParameterValue(element, CablemanagerParameter.SegregationFillFactor1) is double storedFillFactor)
                         {
                             // The fill factor is run through the millimetre conversion with two
                             // decimals before it is stored.
-                            fillFactor = CablemanagerUtils.ConvertValueToMM(value2, 2);
+                            fillFactor = CablemanagerUtils.ConvertValueToMM(storedFillFactor, 2);
                         }
                         else
                         {
@@ -243,11 +243,11 @@ namespace Cablemanager.Cablemanager
                             fillFactor = CablemanagerSettings.GetDefaultFillFactor();
                         }
 
-                        if (CablemanagerParameters.GetParameterValue(element, CablemanagerParameter.SegregationInstallationMethod1) is string value3)
+                        if (CablemanagerParameters.GetParameterValue(element, CablemanagerParameter.SegregationInstallationMethod1) is string storedInstallationMethod)
                         {
                             // The installation method is used as stored. It is not checked against
                             // the list of allowed methods.
-                            installationMethod = value3;
+                            installationMethod = storedInstallationMethod;
                         }
                         else
                         {
@@ -291,25 +291,25 @@ namespace Cablemanager.Cablemanager
                     if (element is CableTray)
                     {
                         // Get values
-                        if (CablemanagerParameters.GetParameterValue(element, CablemanagerParameter.SegregationWidth2) is double value1)
+                        if (CablemanagerParameters.GetParameterValue(element, CablemanagerParameter.SegregationWidth2) is double storedWidth)
                         {
-                            width = value1;
+                            width = storedWidth;
                         }
                         else
                         {
                             return null;
                         }
-                        if (CablemanagerParameters.GetParameterValue(element, CablemanagerParameter.SegregationFillFactor2) is double value2)
+                        if (CablemanagerParameters.GetParameterValue(element, CablemanagerParameter.SegregationFillFactor2) is double storedFillFactor)
                         {
-                            fillFactor = CablemanagerUtils.ConvertValueToMM(value2, 2);
+                            fillFactor = CablemanagerUtils.ConvertValueToMM(storedFillFactor, 2);
                         }
                         else
                         {
                             fillFactor = CablemanagerSettings.GetDefaultFillFactor();
                         }
-                        if (CablemanagerParameters.GetParameterValue(element, CablemanagerParameter.SegregationInstallationMethod2) is string value3)
+                        if (CablemanagerParameters.GetParameterValue(element, CablemanagerParameter.SegregationInstallationMethod2) is string storedInstallationMethod)
                         {
-                            installationMethod = value3;
+                            installationMethod = storedInstallationMethod;
                         }
                         else
                         {
@@ -335,25 +335,25 @@ namespace Cablemanager.Cablemanager
                     if (element is CableTray)
                     {
                         // Get values
-                        if (CablemanagerParameters.GetParameterValue(element, CablemanagerParameter.SegregationWidth3) is double value1)
+                        if (CablemanagerParameters.GetParameterValue(element, CablemanagerParameter.SegregationWidth3) is double storedWidth)
                         {
-                            width = value1;
+                            width = storedWidth;
                         }
                         else
                         {
                             return null;
                         }
-                        if (CablemanagerParameters.GetParameterValue(element, CablemanagerParameter.SegregationFillFactor3) is double value2)
+                        if (CablemanagerParameters.GetParameterValue(element, CablemanagerParameter.SegregationFillFactor3) is double storedFillFactor)
                         {
-                            fillFactor = CablemanagerUtils.ConvertValueToMM(value2, 2);
+                            fillFactor = CablemanagerUtils.ConvertValueToMM(storedFillFactor, 2);
                         }
                         else
                         {
                             fillFactor = CablemanagerSettings.GetDefaultFillFactor();
                         }
-                        if (CablemanagerParameters.GetParameterValue(element, CablemanagerParameter.SegregationInstallationMethod3) is string value3)
+                        if (CablemanagerParameters.GetParameterValue(element, CablemanagerParameter.SegregationInstallationMethod3) is string storedInstallationMethod)
                         {
-                            installationMethod = value3;
+                            installationMethod = storedInstallationMethod;
                         }
                         else
                         {
@@ -379,25 +379,25 @@ namespace Cablemanager.Cablemanager
                     if (element is CableTray)
                     {
                         // Get values
-                        if (CablemanagerParameters.GetParameterValue(element, CablemanagerParameter.SegregationWidth4) is double value1)
+                        if (CablemanagerParameters.GetParameterValue(element, CablemanagerParameter.SegregationWidth4) is double storedWidth)
                         {
-                            width = value1;
+                            width = storedWidth;
                         }
                         else
                         {
                             return null;
                         }
-                        if (CablemanagerParameters.GetParameterValue(element, CablemanagerParameter.SegregationFillFactor4) is double value2)
+                        if (CablemanagerParameters.GetParameterValue(element, CablemanagerParameter.SegregationFillFactor4) is double storedFillFactor)
                         {
-                            fillFactor = CablemanagerUtils.ConvertValueToMM(value2, 2);
+                            fillFactor = CablemanagerUtils.ConvertValueToMM(storedFillFactor, 2);
                         }
                         else
                         {
                             fillFactor = CablemanagerSettings.GetDefaultFillFactor();
                         }
-                        if (CablemanagerParameters.GetParameterValue(element, CablemanagerParameter.SegregationInstallationMethod4) is string value3)
+                        if (CablemanagerParameters.GetParameterValue(element, CablemanagerParameter.SegregationInstallationMethod4) is string storedInstallationMethod)
                         {
-                            installationMethod = value3;
+                            installationMethod = storedInstallationMethod;
                         }
                         else
                         {
@@ -423,25 +423,25 @@ namespace Cablemanager.Cablemanager
                     if (element is CableTray)
                     {
                         // Get values
-                        if (CablemanagerParameters.GetParameterValue(element, CablemanagerParameter.SegregationWidth5) is double value1)
+                        if (CablemanagerParameters.GetParameterValue(element, CablemanagerParameter.SegregationWidth5) is double storedWidth)
                         {
-                            width = value1;
+                            width = storedWidth;
                         }
                         else
                         {
                             return null;
                         }
-                        if (CablemanagerParameters.GetParameterValue(element, CablemanagerParameter.SegregationFillFactor5) is double value2)
+                        if (CablemanagerParameters.GetParameterValue(element, CablemanagerParameter.SegregationFillFactor5) is double storedFillFactor)
                         {
-                            fillFactor = CablemanagerUtils.ConvertValueToMM(value2, 2);
+                            fillFactor = CablemanagerUtils.ConvertValueToMM(storedFillFactor, 2);
                         }
                         else
                         {
                             fillFactor = CablemanagerSettings.GetDefaultFillFactor();
                         }
-                        if (CablemanagerParameters.GetParameterValue(element, CablemanagerParameter.SegregationInstallationMethod5) is string value3)
+                        if (CablemanagerParameters.GetParameterValue(element, CablemanagerParameter.SegregationInstallationMethod5) is string storedInstallationMethod)
                         {
-                            installationMethod = value3;
+                            installationMethod = storedInstallationMethod;
                         }
                         else
                         {
