@@ -26,9 +26,9 @@ namespace Cablemanager.Cablemanager
         /// Shrinks the form so the grid just fits its header and rows. It runs on ShowDialog, after
         /// the command has added both rows, since Rows[1] must exist.
         /// </summary>
-        private void TestEditSegmentsForm_Load(object sender, EventArgs e)
+        private void EditSegmentsForm_Load(object sender, EventArgs e)
         {
-            // Get current form and dataGridView1 height
+            // Get current form and data grid view height
             int formHeight = this.Height;
             int dataGridViewHeight = this.SegmentsDataGridView.Height;
 
@@ -39,7 +39,7 @@ namespace Cablemanager.Cablemanager
             // Get header height
             int headerHeight = SegmentsDataGridView.ColumnHeadersHeight;
 
-            // Count dataGridView1 height
+            // Count data grid view height
 
             int dataGridViewCountHeight = headerHeight + (rowHeight * rowsCount);
 
@@ -118,7 +118,7 @@ namespace Cablemanager.Cablemanager
             this.SegmentsDataGridView.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             this.SegmentsDataGridView.EditMode = DataGridViewEditMode.EditOnEnter;
             this.SegmentsDataGridView.Location = new System.Drawing.Point(6, 19);
-            this.SegmentsDataGridView.Name = "dataGridView1";
+            this.SegmentsDataGridView.Name = "SegmentsDataGridView";
             this.SegmentsDataGridView.RowHeadersVisible = false;
             this.SegmentsDataGridView.Size = new System.Drawing.Size(647, 182);
             this.SegmentsDataGridView.TabIndex = 0;
@@ -156,7 +156,7 @@ namespace Cablemanager.Cablemanager
             this.StatusLabel.TabIndex = 3;
             this.StatusLabel.Text = "label1";
             // 
-            // TestEditSegmentsForm
+            // EditSegmentsForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = AutoScaleMode.Font;
@@ -167,12 +167,12 @@ namespace Cablemanager.Cablemanager
             this.Controls.Add(this.groupBox1);
             this.MaximizeBox = false;
             this.MinimizeBox = false;
-            this.Name = "TestEditSegmentsForm";
+            this.Name = "EditSegmentsForm";
             this.ShowIcon = false;
             this.ShowInTaskbar = false;
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "Edit Segments";
-            this.Load += new EventHandler(this.TestEditSegmentsForm_Load);
+            this.Load += new EventHandler(this.EditSegmentsForm_Load);
             this.groupBox1.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.SegmentsDataGridView)).EndInit();
             this.ResumeLayout(false);
